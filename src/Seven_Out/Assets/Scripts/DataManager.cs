@@ -1,0 +1,139 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Xml.Serialization;
+
+[System.Serializable]
+public class GameData
+{
+	private int highscore;
+	private int totalSevenOuts;
+	private bool isTutorialCompleted;
+
+	public int Highscore
+	{
+		get
+		{
+			return highscore;
+		}
+		set
+		{
+			if (value > highscore)
+			{
+				highscore = value;
+				ProgressManager.ReportScore(highscore, "LEADERBOARD_ID_HIGH_SCORES");
+			}
+		}
+	}
+	public int TotalSevenOuts
+	{
+		get
+		{
+			return totalSevenOuts;
+
+		}
+		set
+		{
+			if (value > totalSevenOuts)
+			{
+				totalSevenOuts = value;
+				ProgressManager.ReportScore(totalSevenOuts, "LEADERBOARD_ID_TOTAL_SEVEN_OUTS");
+			}
+		}
+	}
+	public bool IsTutorialCompleted
+	{
+		get { return isTutorialCompleted; }
+		set { isTutorialCompleted = value; }
+	}
+
+}
+[System.Serializable]
+public class UnfinishedGame
+{
+	private int lifeCount;
+	private int currentLevel;
+	private int totalScore;
+	private int currentScore;
+	private int totalSevens;
+	private int consecutive28;
+	private int consecutivePositive;
+	private int consecutiveNegative;
+	private int nextNumber;
+	private int storedNumber;
+	private List<int> fourCircles = new List<int>() { 0, 0, 0, 0 };
+	private List<int> submitedNumbers = new List<int>();
+
+	public int LifeCount
+	{
+		get { return lifeCount; }
+		set { lifeCount = value; }
+	}
+
+	public int CurrentLevel
+	{
+		get { return currentLevel; }
+		set { currentLevel = value; }
+	}
+
+	public int TotalScore
+	{
+		get { return totalScore; }
+		set { totalScore = value; }
+	}
+
+	public int CurrentScore
+	{
+		get { return currentScore; }
+		set { currentScore = value; }
+	}
+
+	public int TotalSevens
+	{
+		get { return totalSevens; }
+		set { totalSevens = value; }
+	}
+
+	public int Consecutive28
+	{
+		get { return consecutive28; }
+		set { consecutive28 = value; }
+	}
+
+	public int ConsecutivePositive
+	{
+		get { return consecutivePositive; }
+		set { consecutivePositive = value; }
+	}
+
+	public int ConsecutiveNegative
+	{
+		get { return consecutiveNegative; }
+		set { consecutiveNegative = value; }
+	}
+
+	public int NextNumber
+	{
+		get { return nextNumber; }
+		set { nextNumber = value; }
+
+	}
+
+	public List<int> FourCircles
+	{
+		get { return fourCircles; }
+		set { fourCircles = value; }
+	}
+
+	public int StoredNumber
+	{
+		get { return storedNumber; }
+		set { storedNumber = value; }
+	}
+
+	public List<int> SubmitedNumbers
+	{
+		get { return submitedNumbers; }
+		set { submitedNumbers = value; }
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HUD : MonoBehaviour
+{
+	public virtual void Init()
+	{
+
+	}
+}
