@@ -240,13 +240,12 @@ public class GameManager : HUD {
 		myResultIndicator.GetComponent<CanvasGroup> ().alpha = 0;
 
 		InitialValues ();
+		// Hide all dialogues, they might exist from previous game
+		DialogueManager.Instance.HideAllDialogues ();
 		InitialSpawn ();
 
 		DataManager.CreateUnfinishedGame ();
 		StoreUnfinishedGame ();
-
-		// Hide all dialogues, they might exist from previous game
-		DialogueManager.Instance.HideAllDialogues ();
 	}
 
 	public void ResumeUnfinishedGame() {

@@ -137,3 +137,71 @@ public class UnfinishedGame
 		set { submitedNumbers = value; }
 	}
 }
+
+// Saves the game's data and the unfinished game as XML files in the save folder
+public static class DataManager
+{
+	public static string defaultDataPath
+	{
+		get { return System.IO.Path.Combine(Application.persistentDataPath, "GameData.xml"); }
+	}
+
+	public static string unfinishedGamePath
+	{
+		get { return System.IO.Path.Combine(Application.persistentDataPath, "UnfinishedGame.xml"); }
+	}
+
+	public static void InitializeDataFile()
+	{
+		StoreGameData(new GameData());
+	}
+
+	public static GameData GetGameData()
+	{
+		return Load<GameData>(defaultDataPath);
+	}
+
+	public static void StoreGameData(GameData gameData)
+	{
+		Store(defaultDataPath, gameData);
+	}
+
+	// A new game starts its own unfinished game file
+	public static void CreateUnfinishedGame()
+	{
+		Store(unfinishedGamePath, new UnfinishedGame());
+	}
+
+	// Updates the file of the game in progress; once the ended game's file is deleted it stays deleted
+	public static void SetUnfinishedGame(UnfinishedGame unfinishedGame)
+	{
+		if (System.IO.File.Exists(unfinishedGamePath))
+		{
+			Store(unfinishedGamePath, unfinishedGame);
+		}
+	}
+
+	public static UnfinishedGame GetUnfinishedGame()
+	{
+		UnfinishedGame unfinishedGame = Load<UnfinishedGame>(unfinishedGamePath);
+		// The serializer adds the saved satellites to the four that a new UnfinishedGame holds
+		unfinishedGame.FourCircles.RemoveRange(0, unfinishedGame.FourCircles.Count - 4);
+		return unfinishedGame;
+	}
+
+	private static T Load<T>(string path)
+	{
+		using (System.IO.FileStream stream = System.IO.File.OpenRead(path))
+		{
+			return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
+		}
+	}
+
+	private static void Store<T>(string path, T data)
+	{
+		using (System.IO.FileStream stream = System.IO.File.Create(path))
+		{
+			new XmlSerializer(typeof(T)).Serialize(stream, data);
+		}
+	}
+}
