@@ -1253,7 +1253,7 @@ public class GameManager : HUD {
 				for (int i = 0; i < myFourCircles.Length; i++) {
 					myFourCircles [i].SetDisabledValue (myFourCircles[i].CircleValue);
 				}
-				tutorialSevensCount = 7;
+				tutorialSevensCount = 6;
 				tutorialState = TutorialState.Bomb;
 			}
 			break;
