@@ -200,7 +200,7 @@ namespace UnityEngine
 		// max excluded
 		public static int Range(int min, int max)
 		{
-			return max > min ? generator.Next(min, max) : min;
+			return generator.Next(min, max);
 		}
 
 		public static float Range(float min, float max)
