@@ -175,10 +175,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			if (!gameObject.activeInHierarchy)
-			{
-				return null;
-			}
 			MethodInfo method = FindMethod(methodName);
 			object[] arguments = method.GetParameters().Length == 0 ? null : new[] { value };
 			return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, arguments), methodName);
