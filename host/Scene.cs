@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -15,6 +16,7 @@ public class Scene
 	private const float FrameTime = 1f / 60f;
 	private const float CommandTime = 2f;
 	private const float Reach = 300f; // from a satellite to the center
+	private const float FadeTime = 1f; // the dialogue boxes' fade-out clip, which ends by calling DisableDialogueBox
 	private static readonly Vector2 Middle = new Vector2(540, 960);
 	private static readonly Dictionary<string, string> Icons = new Dictionary<string, string>
 	{
@@ -37,7 +39,7 @@ public class Scene
 
 		GameObject appObject = Make("SevenOutManager", canvas, Middle);
 		app = appObject.AddComponent<SevenOutManager>();
-		appObject.AddComponent<AudioSource>();
+		appObject.AddComponent<AudioSource>().outputAudioMixerGroup = new AudioMixerGroup { audioMixer = app.GameAudioMixer };
 		app.screenFade = Add<CanvasGroup>("ScreenFade", canvas, Middle);
 		app.inputSystem = Add<EventSystem>("EventSystem", canvas, Middle);
 		app.numberSwaps = new[] { new AudioClip { name = "numberSwap1" }, new AudioClip { name = "numberSwap2" }, new AudioClip { name = "numberSwap3" } };
@@ -161,7 +163,9 @@ public class Scene
 	{
 		DialogueBox box = Add<DialogueBox>(name, parent, position);
 		SetField(box, "dialogueText", Add<Text>(name + "Text", box.gameObject, position));
-		SetField(box, "myAnimator", box.gameObject.AddComponent<Animator>());
+		Animator animator = box.gameObject.AddComponent<Animator>();
+		animator.AddEvent("FadeOut", FadeTime, "DisableDialogueBox");
+		SetField(box, "myAnimator", animator);
 		SetField(box, "myCanvasGroup", box.gameObject.AddComponent<CanvasGroup>());
 		return box;
 	}

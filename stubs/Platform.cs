@@ -126,7 +126,7 @@ namespace UnityEngine
 	// Assets under the game's Resources folder, which the build copies beside the program
 	public static class Resources
 	{
-		private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+		internal static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
 		// The asset at that path (no extension), the same object each time; null where no file is
 		public static Object Load(string path, Type systemTypeInstance)
@@ -157,22 +157,52 @@ namespace UnityEngine
 	{
 	}
 
+	// Silent when routed to a mixer whose Volume is at -80 dB or lower
 	public class AudioSource : Behaviour
 	{
+		public Audio.AudioMixerGroup outputAudioMixerGroup;
+
 		public void PlayOneShot(AudioClip clip)
 		{
+			float volume;
+			if (outputAudioMixerGroup != null && outputAudioMixerGroup.audioMixer.GetFloat("Volume", out volume) && volume <= -80)
+			{
+				return;
+			}
 			Console.WriteLine("sound: " + clip?.name);
 		}
 	}
 
-	// Plays no animation: it keeps the triggers and bools it was told, until its object is deactivated
+	// Plays no animation: it keeps the triggers and bools it was told, until its object is deactivated. A clip's
+	// animation event is added by the scene: that many seconds of scaled time after its trigger is set, the
+	// function is called by name on the object's scripts, unless the object was deactivated meanwhile.
 	public class Animator : Behaviour
 	{
 		private readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
+		private readonly List<Tuple<string, float, string>> events = new List<Tuple<string, float, string>>();
+		private readonly List<Tuple<float, string>> due = new List<Tuple<float, string>>();
+
+		public void AddEvent(string trigger, float time, string functionName)
+		{
+			events.Add(Tuple.Create(trigger, time, functionName));
+		}
 
 		public void SetTrigger(string name)
 		{
 			parameters[name] = true;
+			due.AddRange(events.Where(e => e.Item1 == name).Select(e => Tuple.Create(Time.time + e.Item2, e.Item3)));
+		}
+
+		internal void Animate()
+		{
+			foreach (Tuple<float, string> call in due.Where(d => d.Item1 <= Time.time).ToList())
+			{
+				due.Remove(call);
+				foreach (MonoBehaviour behaviour in gameObject.GetComponents<MonoBehaviour>())
+				{
+					Engine.SendMessage(behaviour, call.Item2);
+				}
+			}
 		}
 
 		public void SetBool(string name, bool value)
@@ -189,6 +219,7 @@ namespace UnityEngine
 		internal override void OnDeactivated()
 		{
 			parameters.Clear();
+			due.Clear();
 		}
 	}
 

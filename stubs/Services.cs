@@ -38,6 +38,12 @@ namespace UnityEngine.Audio
 			return parameters.TryGetValue(name, out value);
 		}
 	}
+
+	// The scene routes an audio source's output to a group of a mixer
+	public class AudioMixerGroup : Object
+	{
+		public AudioMixer audioMixer { get; set; }
+	}
 }
 
 namespace UnityEngine.Analytics

@@ -71,12 +71,21 @@ namespace UnityEngine
 			{
 				Engine.behaviours.Add(behaviour);
 			}
+			if (component is Animator animator)
+			{
+				Engine.animators.Add(animator);
+			}
 			return component;
 		}
 
 		public T GetComponent<T>()
 		{
 			return components.OfType<T>().FirstOrDefault();
+		}
+
+		internal IEnumerable<T> GetComponents<T>()
+		{
+			return components.OfType<T>();
 		}
 
 		// Searches this object and its descendants, inactive ones too
@@ -217,18 +226,21 @@ namespace UnityEngine
 		}
 	}
 
-	// The frame loop the engine runs: Awake, Start, Update by name, coroutines, Invoke and OnApplicationQuit
+	// The frame loop the engine runs: Awake, Start, Update by name, animation events, coroutines, Invoke and OnApplicationQuit
 	public static class Engine
 	{
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		internal static readonly List<Animator> animators = new List<Animator>();
 		internal static readonly List<Tuple<MonoBehaviour, string, float>> invokes = new List<Tuple<MonoBehaviour, string, float>>();
 		private static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		private static int frameCount;
 
-		// A new launch: the last scene, its time and its input are gone
+		// A new launch: the last scene, its loaded assets, its time and its input are gone
 		public static void Reset()
 		{
+			Resources.loaded.Clear();
 			behaviours.Clear();
+			animators.Clear();
 			invokes.Clear();
 			coroutines.Clear();
 			Time.Reset();
@@ -261,6 +273,10 @@ namespace UnityEngine
 			{
 				SendMessage(behaviour, "Update");
 			}
+			foreach (Animator animator in animators.Where(a => a.enabled && a.gameObject.activeInHierarchy).ToList())
+			{
+				animator.Animate();
+			}
 			foreach (Tuple<MonoBehaviour, string, float> invoke in invokes.Where(i => i.Item3 <= Time.time).ToList())
 			{
 				invokes.Remove(invoke);
@@ -291,7 +307,7 @@ namespace UnityEngine
 			return behaviours.Where(b => b.enabled && b.gameObject.activeInHierarchy).ToList();
 		}
 
-		private static void SendMessage(MonoBehaviour behaviour, string methodName)
+		internal static void SendMessage(MonoBehaviour behaviour, string methodName)
 		{
 			MethodInfo method = behaviour.FindMethod(methodName);
 			try

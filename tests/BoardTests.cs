@@ -154,6 +154,7 @@ public class BoardTests : GameTest
 	[Fact]
 	public void EachActionPlaysItsClip()
 	{
+		PlayerPrefs.SetInt("sound", 1);
 		Scene scene = Resume(new[] { 1, -1, 10, -10 }, center: 6);
 
 		Play(scene, "swipe right", "swipe left", "swipe down", "swipe up", "tap board", "tap left", "tap pause", "press Resume");

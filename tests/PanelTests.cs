@@ -35,12 +35,12 @@ public class PanelTests : GameTest
 	public void TheMainMenuPlaysTogglesTheRememberedSoundOpensTheServicesScreensAndQuits()
 	{
 		DataManager.StoreGameData(new GameData { IsTutorialCompleted = true });
-		Assert.Contains("[Turn Sound Off]", Play(Launch(), "press Turn Sound On"));
-		float volume;
-		Assert.True(SevenOutManager.Instance.GameAudioMixer.GetFloat("Volume", out volume) && volume == 0);
+		Assert.Contains("[Turn Sound Off]", Play(Launch(), "press Leaderboards", "press Turn Sound On"));
+		Assert.Equal(new[] { "toggleOn" }, Written("sound"));
 
 		Scene scene = Launch();
-		Assert.Contains("[Turn Sound Off]", Play(scene, "press Achievements", "press Leaderboards"));
+		Assert.Contains("[Turn Sound Off]", Play(scene, "press Achievements", "press Turn Sound Off", "press Leaderboards", "press Turn Sound On"));
+		Assert.Equal(new[] { "toggleOn", "menuSelection", "toggleOn" }, Written("sound"));
 		Assert.Contains(Written("games"), line => line.StartsWith("achievements"));
 		Assert.Contains(Written("games"), line => line.StartsWith("leaderboards"));
 		Assert.StartsWith("score 0   lives 2", Play(scene, "press Play"));
@@ -58,6 +58,9 @@ public class PanelTests : GameTest
 		Assert.Equal("pause menu: [Resume] [Start New Game] [Turn Sound On] [Return To Main Menu]   score 20   best 0\n", Play(scene, "tap pause"));
 		Assert.StartsWith("score 20", Play(scene, "press Resume"));
 		Assert.Contains("[Turn Sound Off]", Play(scene, "back", "press Turn Sound On"));
+		Assert.Contains("[Turn Sound On]", Play(scene, "press Turn Sound Off", "press Resume", "swipe right", "back"));
+		Assert.Contains("[Turn Sound Off]", Play(scene, "press Turn Sound On"));
+		Assert.Equal(new[] { "toggleOn", "toggleOn", "toggleOn" }, Written("sound"));
 		Assert.StartsWith("score 0   lives 2", Play(scene, "press Start New Game"));
 		Assert.StartsWith("SEVEN OUT menu", Play(scene, "back", "press Return To Main Menu"));
 	}
@@ -76,16 +79,18 @@ public class PanelTests : GameTest
 	}
 
 	[Fact]
-	public void AMessageStartsFadingAfterItsDurationAndANewOneReplacesIt()
+	public void AMessageFadesAfterItsDurationThenLeavesAndANewOneShownDuringTheFadeStays()
 	{
 		Scene scene = Launch();
 
 		scene.Run(7f);
 		Assert.Contains("Tap the Seven to claim it\"\n", scene.Describe());
-		scene.Run(2f);
+		scene.Run(1.5f);
 		Assert.Contains("Tap the Seven to claim it\" (fading)", scene.Describe());
 		string next = Play(scene, "tap center");
 		Assert.Contains("bottom message: \"Swipe to add the Satellite numbers in the center\"\n", next);
 		Assert.DoesNotContain("Tap the Seven", next);
+		scene.Run(6.5f);
+		Assert.DoesNotContain("message", scene.Describe());
 	}
 }
