@@ -197,7 +197,10 @@ namespace UnityEngine
 		{
 			foreach (Tuple<float, string> call in due.Where(d => d.Item1 <= Time.time).ToList())
 			{
-				due.Remove(call);
+				if (!due.Remove(call))
+				{
+					continue; // an earlier call deactivated the object
+				}
 				foreach (MonoBehaviour behaviour in gameObject.GetComponents<MonoBehaviour>())
 				{
 					Engine.SendMessage(behaviour, call.Item2);

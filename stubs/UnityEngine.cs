@@ -253,7 +253,7 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.Advance(seconds);
-			foreach (MonoBehaviour behaviour in Active())
+			foreach (MonoBehaviour behaviour in Active(behaviours))
 			{
 				if (!behaviour.awoken)
 				{
@@ -261,7 +261,7 @@ namespace UnityEngine
 					SendMessage(behaviour, "Awake");
 				}
 			}
-			foreach (MonoBehaviour behaviour in Active())
+			foreach (MonoBehaviour behaviour in Active(behaviours))
 			{
 				if (!behaviour.started)
 				{
@@ -269,11 +269,11 @@ namespace UnityEngine
 					SendMessage(behaviour, "Start");
 				}
 			}
-			foreach (MonoBehaviour behaviour in Active())
+			foreach (MonoBehaviour behaviour in Active(behaviours))
 			{
 				SendMessage(behaviour, "Update");
 			}
-			foreach (Animator animator in animators.Where(a => a.enabled && a.gameObject.activeInHierarchy).ToList())
+			foreach (Animator animator in Active(animators))
 			{
 				animator.Animate();
 			}
@@ -302,9 +302,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		private static List<MonoBehaviour> Active()
+		private static List<T> Active<T>(List<T> all) where T : Behaviour
 		{
-			return behaviours.Where(b => b.enabled && b.gameObject.activeInHierarchy).ToList();
+			return all.Where(b => b.enabled && b.gameObject.activeInHierarchy).ToList();
 		}
 
 		internal static void SendMessage(MonoBehaviour behaviour, string methodName)
