@@ -55,6 +55,7 @@ public class BoardTests : GameTest
 		Assert.Contains("center: 0", scene.Describe());
 		Assert.False(scene.game.effectIndicator.gameObject.activeSelf);
 		Assert.Equal(board, scene.game.gameBoard.position);
+		Assert.Contains("lives 3", Play(Resume(new[] { 1, 3, 4, 6 }, stored: 77), "tap board", "tap board"));
 	}
 
 	[Theory]

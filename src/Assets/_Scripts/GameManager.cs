@@ -1427,7 +1427,7 @@ public class GameManager : HUD {
 		case CircleState.ThreeRed: // 3 Red Numbers
 			int randomRedChance = UnityEngine.Random.Range (0, 100);
 			if (randomRedChance < 40) { // Give more Red Numbers
-				return regularNumbers [UnityEngine.Random.Range (5, regularNumbers.Count)];
+				return regularNumbers [UnityEngine.Random.Range (0, 5)];
 			}
 			break;
 		case CircleState.ConsecutiveFour:
@@ -1670,23 +1670,23 @@ public class GameManager : HUD {
 		int additionalVal = UnityEngine.Random.Range (0, 100);
 		if (nextVal < 44f) { // 44% Chance for Red
 			if (additionalVal < 75f) { // 75% Chance for Sum of 3 bombs
-				for (int i = 5; i < regularNumbers.Count; i++) {
-					if (currentScore != 0 && ((currentScore + positiveValue + regularNumbers [i]) % 7) == 0) {
-						return regularNumbers [i];
-					}
-				}
-			} else {
-				return regularNumbers [UnityEngine.Random.Range (5, 10)];
-			}
-		} else if (nextVal < 92f) { // 48% Chance for Green
-			if (additionalVal < 75f) { // 75% Chance for Sum of 3 bombs
 				for (int i = 0; i < 5; i++) {
 					if (currentScore != 0 && ((currentScore + positiveValue + regularNumbers [i]) % 7) == 0) {
 						return regularNumbers [i];
 					}
 				}
 			} else {
-				return regularNumbers [UnityEngine.Random.Range (0, 5)]; // First 5 are Green
+				return regularNumbers [UnityEngine.Random.Range (0, 5)];
+			}
+		} else if (nextVal < 92f) { // 48% Chance for Green
+			if (additionalVal < 75f) { // 75% Chance for Sum of 3 bombs
+				for (int i = 5; i < regularNumbers.Count; i++) {
+					if (currentScore != 0 && ((currentScore + positiveValue + regularNumbers [i]) % 7) == 0) {
+						return regularNumbers [i];
+					}
+				}
+			} else {
+				return regularNumbers [UnityEngine.Random.Range (5, 10)]; // Last 5 are Green
 			}
 		} else { // 8% Chance for white (60% Chance for Bomb, 30% Chicance for x7, 10% Chance for Life)
 			if (additionalVal < 60f) {
@@ -1971,7 +1971,7 @@ public class GameManager : HUD {
 				break;
 			}
 		}
-		lifeCircle.GetComponent<Image> ().sprite = currentCircle.myCircleImage.sprite;
+		lifeCircle.GetComponent<Image> ().sprite = (currentCircle != null ? currentCircle : myStoredCircle).myCircleImage.sprite;
 		float maxValue = .25f;
 		float duration = 0;
 
@@ -2185,7 +2185,7 @@ public class GameManager : HUD {
 	void PreEndGame() {
 		SevenOutManager.Instance.PlaySubtractScoreSound ();
 		isBoardReady = false;
-		if (pulseBackground.gameObject.activeInHierarchy) {
+		if (!pulseBackground.gameObject.activeInHierarchy) {
 			pulseBackground.GetComponent<Animator>().SetBool ("IsPulsing", true);
 			pulseBackground.gameObject.SetActive (true);
 		}
@@ -2230,7 +2230,9 @@ public class GameManager : HUD {
 		for (int i = 0; i < allMoves.Count; i++) {
 			averageTime += allMoves [i].TimeBetweenMoves;
 		}
-		stats.TimeBetweenMoves = averageTime / allMoves.Count;
+		if (allMoves.Count > 0) {
+			stats.TimeBetweenMoves = averageTime / allMoves.Count;
+		}
 
 		// Average middle string when x7 is used
 		averageTime = 0f;
@@ -2253,13 +2255,16 @@ public class GameManager : HUD {
 			averageTime += allUsedGltches [i].GlitchesOnBoard;
 			averageGlitchMiddle += allUsedGltches [i].MiddleValue;
 		}
-		stats.AverageGlitchCount = averageTime / allUsedGltches.Count;
-		stats.AverageGlitchMiddleScore = averageGlitchMiddle / allUsedGltches.Count; 
+		if (allUsedGltches.Count > 0) {
+			stats.AverageGlitchCount = averageTime / allUsedGltches.Count;
+			stats.AverageGlitchMiddleScore = averageGlitchMiddle / allUsedGltches.Count; 
+		}
 
 		// The most saved number
 		stats.MostStoredNumber = GetMostStoredNumber ();
 
 		// Average Moves Before X7 is Saved
+		averageTime = 0f;
 		for (int i = 0; i < allSavesForLater.Count; i++) {
 			if (i >= 1) {
 				averageTime += allSavesForLater [i].LastMoveIndex - allSavesForLater [i - 1].LastMoveIndex;
@@ -2268,7 +2273,6 @@ public class GameManager : HUD {
 		if (allSavesForLater.Count > 1) {
 			stats.MovesBeforeSaves = averageTime / allSavesForLater.Count;
 		}
-		stats.MovesBeforeSaves = averageTime / allSavesForLater.Count;
 
 		GameStatistics.SendPostGameInfo (stats);
 	}

@@ -138,6 +138,7 @@ public class MenuManager : HUD
 
     public void OpenMainMenu()
     {
+        isDoubleTapStared = false;
         for(int i = 0; i < allMenuButtons.Length; i++)
         {
             allMenuButtons[i].onClick.RemoveAllListeners();
@@ -185,6 +186,7 @@ public class MenuManager : HUD
 
     private void TurnToPauseMenu()
     {
+        isDoubleTapStared = false;
         for(int i = 0; i < allMenuButtons.Length; i++)
         {
             allMenuButtons[i].onClick.RemoveAllListeners();

@@ -21,7 +21,10 @@ public class GameData
 			if (value > highscore)
 			{
 				highscore = value;
-				ProgressManager.ReportScore(highscore, "LEADERBOARD_ID_HIGH_SCORES");
+				if (!DataManager.isLoading)
+				{
+					ProgressManager.ReportScore(highscore, "LEADERBOARD_ID_HIGH_SCORES");
+				}
 			}
 		}
 	}
@@ -37,7 +40,10 @@ public class GameData
 			if (value > totalSevenOuts)
 			{
 				totalSevenOuts = value;
-				ProgressManager.ReportScore(totalSevenOuts, "LEADERBOARD_ID_TOTAL_SEVEN_OUTS");
+				if (!DataManager.isLoading)
+				{
+					ProgressManager.ReportScore(totalSevenOuts, "LEADERBOARD_ID_TOTAL_SEVEN_OUTS");
+				}
 			}
 		}
 	}
@@ -156,9 +162,15 @@ public static class DataManager
 		StoreGameData(new GameData());
 	}
 
+	// True while the saved data is read: the serializer sets the scores, which are not new then
+	public static bool isLoading;
+
 	public static GameData GetGameData()
 	{
-		return Load<GameData>(defaultDataPath);
+		isLoading = true;
+		GameData gameData = Load<GameData>(defaultDataPath);
+		isLoading = false;
+		return gameData;
 	}
 
 	public static void StoreGameData(GameData gameData)

@@ -262,7 +262,7 @@ public class SevenOutManager : MonoBehaviour
 
 	public void PlayPauseSound()
 	{
-		sfxAudioSource.PlayOneShot(toggleSoundOff);
+		sfxAudioSource.PlayOneShot(toggleSoundOn);
 	}
 
 	public void PlayResumeSound()
