@@ -1431,7 +1431,7 @@ public class GameManager : HUD {
 			}
 			break;
 		case CircleState.ConsecutiveFour:
-			if (lifeCount < 4) {
+			if (lifeCount < maxLives) {
 				consecutivePositiveSevens++;
 				return 77;
 			}
@@ -1570,13 +1570,13 @@ public class GameManager : HUD {
 						break;
 					case 2:
 						chanceCalculation += DataReference.chanceForExtraLife [tempLevel];
-						if (lifeCount >= 4 || currentState == CircleState.ExtraLife) {
+						if (lifeCount >= maxLives || currentState == CircleState.ExtraLife) {
 							int[] random = new int[] {
 								-7, -6, -4, -3, -1,
 								1, 3, 4, 6, 7, -10
 							};
 							outcomeType = random [UnityEngine.Random.Range (0, random.Length)];
-						} else if (lifeCount < 4) { // Offer that bastard a life
+						} else if (lifeCount < maxLives) { // Offer that bastard a life
 							outcomeType = 77;
 						}
 						break;
@@ -1953,7 +1953,7 @@ public class GameManager : HUD {
 	/// </summary>
 	void AddLife() {
 		// Add one Life at the time
-		if (lifeCount < 4) {
+		if (lifeCount < maxLives) {
 			lifeCount++;
 			StartCoroutine ("MoveLife");
 			CheckLife ();
@@ -2015,7 +2015,7 @@ public class GameManager : HUD {
 	}
 
 	void SetLiveCircles() {
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < maxLives; i++) {
 			if (i < lifeCount) {
 				myLivesContainer [i].sprite = regularLifeSprite;
 			} else {
@@ -2054,9 +2054,9 @@ public class GameManager : HUD {
 	}
 
 	void CheckLife() {
-		lifeCount = Mathf.Clamp (lifeCount, 0, 4);
+		lifeCount = Mathf.Clamp (lifeCount, 0, maxLives);
 		if (lifeCount > 1) {
-			for (int i = 0; i < 4; i++) {
+			for (int i = 0; i < maxLives; i++) {
 				if (myLivesContainer [i].gameObject.activeInHierarchy) {
 					myLivesContainer [i].GetComponent<Animator>().SetBool ("IsPulsing", false);
 				}
@@ -2066,7 +2066,7 @@ public class GameManager : HUD {
 				pulseBackground.gameObject.SetActive (false);
 			}
 		} else if (lifeCount == 1) {
-			for (int i = 0; i < 4; i++) {
+			for (int i = 0; i < maxLives; i++) {
 				myLivesContainer [i].GetComponent<Animator>().SetBool ("IsPulsing", true);
 			}
 			pulseBackground.gameObject.SetActive (true);
