@@ -531,7 +531,7 @@ public class GameManager : HUD {
 		// Simulate Life For Both 7 out numbers
 		if (currentCircle.CircleValue == 77) {
 			totalValue = currentScore;
-			myPreviewCircle.PreviewExtraLife (currentScore, (Vector2)currentCircle.transform.position, currentCircle.myCircleImage.sprite);
+			myPreviewCircle.PreviewExtraLife (currentScore, currentCircle.transform.position, currentCircle.myCircleImage.sprite);
 			myMiddleCircle.SetTextPosition (resultPos, isInside, scaleFactor);
 			return;
 		} else if (currentCircle.CircleValue == 10) {

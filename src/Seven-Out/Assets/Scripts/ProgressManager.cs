@@ -87,11 +87,8 @@ public static class ProgressManager
                 {
                     GameData gameData = DataManager.GetGameData();
 
-                    int savedScore = gameData.Highscore;
-                    ReportScore(savedScore, HighScoreLeaderboardId);
-
-                    savedScore = gameData.TotalSevenOuts;
-                    ReportScore(savedScore, SevensLeaderboardId);
+                    ReportScore(gameData.Highscore, HighScoreLeaderboardId);
+                    ReportScore(gameData.TotalSevenOuts, SevensLeaderboardId);
                 } else {
                     Debug.Log("Fail to sign in");
                 }
