@@ -222,9 +222,9 @@ public class SevenCircle : MonoBehaviour
 		{
 			float scaleValue = 0.95f - Mathf.Abs((current - initial) / final);
 			transform.localScale = Vector2.one * scaleValue;
-			float a = Mathf.Abs(Mathf.Abs(current) - Mathf.Abs(initial));
-			float b = Mathf.Abs((final - initial) * 0.45f);
-			if (a > b)
+			float movedDistance = Mathf.Abs(Mathf.Abs(current) - Mathf.Abs(initial));
+			float requiredDistance = Mathf.Abs((final - initial) * 0.45f);
+			if (movedDistance > requiredDistance)
 			{
 				isLoggingReady = true;
 			}

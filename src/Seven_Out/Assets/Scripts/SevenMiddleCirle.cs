@@ -48,7 +48,7 @@ public class SevenMiddleCirle : MonoBehaviour
 		ResetTextPosition();
 	}
 
-	public void SetTextPosition(Vector2 resultPos, bool isOut, Vector2 scale)
+	public void SetTextPosition(Vector2 resultPos, bool isInside, Vector2 scale)
 	{
 		myCircleText.transform.localScale = scale;
 		myCircleText.transform.position = resultPos;
