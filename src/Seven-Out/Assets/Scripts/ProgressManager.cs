@@ -5,8 +5,8 @@ using UnityEngine;
 
 public static class ProgressManager
 {
-    private const string HighScoreLeaderboardId = "LEADERBOARD_ID_HIGH_SCORES";
-    private const string SevensLeaderboardId = "LEADERBOARD_ID_TOTAL_SEVEN_OUTS";
+    public const string HighScoreLeaderboardId = "LEADERBOARD_ID_HIGH_SCORES";
+    public const string SevensLeaderboardId = "LEADERBOARD_ID_TOTAL_SEVEN_OUTS";
 
     public static void SignIn()
     {

@@ -23,7 +23,7 @@ public class GameData
 				highscore = value;
 				if (!DataManager.isLoading)
 				{
-					ProgressManager.ReportScore(highscore, "LEADERBOARD_ID_HIGH_SCORES");
+					ProgressManager.ReportScore(highscore, ProgressManager.HighScoreLeaderboardId);
 				}
 			}
 		}
@@ -42,7 +42,7 @@ public class GameData
 				totalSevenOuts = value;
 				if (!DataManager.isLoading)
 				{
-					ProgressManager.ReportScore(totalSevenOuts, "LEADERBOARD_ID_TOTAL_SEVEN_OUTS");
+					ProgressManager.ReportScore(totalSevenOuts, ProgressManager.SevensLeaderboardId);
 				}
 			}
 		}
